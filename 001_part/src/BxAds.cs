@@ -2,6 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
 
+namespace BxLib.BxAds
+{
 public class BxAds : MonoBehaviour 
 {
 	private static BxAds s_instance;
@@ -16,10 +18,28 @@ public class BxAds : MonoBehaviour
 	private System.Action<bool> _onCloseCallback;
 	private System.Action<bool> _onShowAds;
 	private bool _isAdShowing;
+	private System.Collections.Generic.List<IBXListener> m_listeners = new System.Collections.Generic.List<IBXListener>();
 
 	public static BxAds GetInstance()
 	{
 		return s_instance;
+	}
+
+	public void AddListener(IBXListener listener)
+	{
+		if (!m_listeners.Contains(listener))
+			m_listeners.Add(listener);
+	}
+
+	public void RemoveListener(IBXListener listener)
+	{
+		m_listeners.Remove(listener);
+	}
+
+	private void NotifyListeners(System.Action<IBXListener> aNotify)
+	{
+		foreach (IBXListener listener in m_listeners.ToArray())
+			aNotify(listener);
 	}
 	
 	private void Awake () 
@@ -114,6 +134,16 @@ public class BxAds : MonoBehaviour
 		pluginClass.CallStatic("OnDie", 1, 1, "BxAds", "OnWinLoseResult");
 	}
 
+	public void OnWin()
+	{
+		OnWin(aResult => NotifyListeners(l => l.onAdWinClosed()));
+	}
+
+	public void OnLose(bool fromPause)
+	{
+		OnLose(aResult => NotifyListeners(l => l.onAdLoseClosed()));
+	}
+
 	public void OnWinLoseResult(string aParam)
 	{
 		if (_onShowAds != null) {
@@ -125,14 +155,19 @@ public class BxAds : MonoBehaviour
 	 * In-Game Methods
 	 */
 	
-	public void OnLoaded(bool testMode)
+	public void OnLoaded(bool testMode = false)
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject _activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 	          AndroidJavaObject _context = _activity.Call<AndroidJavaObject>("getApplicationContext");
 
 		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
-		pluginClass.CallStatic("OnLoaded", testMode);
+		pluginClass.CallStatic("OnLoaded", testMode, "BxAds", "OnLoadedResult");
+	}
+
+	private void OnLoadedResult(string aParam)
+	{
+		NotifyListeners(l => l.onAdLoadClosed());
 	}
 	
 	public void SetBannerPosition(int position)
@@ -174,6 +209,11 @@ public class BxAds : MonoBehaviour
 			_onCloseCallback(bool.Parse(aParam));
 		}
 	}
+
+	public void OnExitGame()
+	{
+		OnExitGameCallback(aExit => { if (aExit) NotifyListeners(l => l.onAdExitClosed()); });
+	}
 	
 	public void OnMoreGames()
 	{
@@ -200,14 +240,14 @@ public class BxAds : MonoBehaviour
 		Application.OpenURL(url);
 	}
 
-	public void OnShare(string msg)
+	public void OnShare(string title, string msg)
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject _activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject _context = _activity.Call<AndroidJavaObject>("getApplicationContext");
 		
 		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
-		pluginClass.CallStatic("Share",msg,msg,BxAds.GetInstance().GetStringProperty("market_url","https://play.google.com/store/apps/details?id=com.examplestudio.racinggame"));
+		pluginClass.CallStatic("Share",title,msg,BxAds.GetInstance().GetStringProperty("market_url","https://play.google.com/store/apps/details?id=com.examplestudio.racinggame"));
 	}
 
 	public void Prompt(string title, string msg, System.Action<bool> callback)
@@ -330,4 +370,41 @@ public class BxAds : MonoBehaviour
 		result = pluginClass.CallStatic<string>("GetStringProperty",property,defaultValue);
 		return result;
 	}
+
+	public bool IsRewardedAdAvailableToShow()
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
+		return pluginClass.CallStatic<bool>("IsRewardedAdAvailable");
+	}
+
+	public void SetAdReward(int reward)
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
+		pluginClass.CallStatic("SetAdReward", reward);
+	}
+
+	public void ShowRewardedAd()
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
+		pluginClass.CallStatic("ShowRewardedAd", "BxAds", "OnRewardedResult");
+	}
+
+	private void OnRewardedResult(string aParam)
+	{
+		bool rewarded = bool.Parse(aParam);
+		NotifyListeners(l => l.onAdRewardedClosed(rewarded));
+	}
+
+	public bool isConsentAccepted()
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
+		return pluginClass.CallStatic<bool>("IsConsentAccepted");
+	}
+
+	public void saveConsentAccepted(bool accepted)
+	{
+		AndroidJavaClass pluginClass = new AndroidJavaClass("com.bridadex.BxAds");
+		pluginClass.CallStatic("SaveConsentAccepted", accepted);
+	}
+}
 }

@@ -190,7 +190,7 @@ public class CarController : MonoBehaviour
                 GetComponent<AudioSource>().pitch = 2.0f;
             }
 			
-            if (_game.getGameState() == eGameState.Play)
+            if (_game.getGameState() == eGameState.play)
             {
                 if (inputer.horn)
                 {
@@ -482,7 +482,7 @@ public class CarController : MonoBehaviour
     private void limitMovements() {
         float _speedXOld = GetComponent<Rigidbody>().velocity.x;
 
-        if (_game.getGameState() == eGameState.Play)
+        if (_game.getGameState() == eGameState.play)
         {
             float _minSpeed = 5.0f;
             if (GetComponent<Rigidbody>().velocity.z < _minSpeed)

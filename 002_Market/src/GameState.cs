@@ -26,7 +26,7 @@ public class GameState {
 		{
 			Time.timeScale = 0.00001f;
 		}
-		else if (pState == eGameState.running || pState == eGameState.end)
+		else if (pState == eGameState.play || pState == eGameState.end)
 		{
 			Time.timeScale = 1.0f;
 		}

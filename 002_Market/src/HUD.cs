@@ -25,7 +25,7 @@ sInputMode inputMode = Configuration.Instance.getInputMode();
 			{
 				Input1.SetActive(true);
 			}
-		if ((inputMode.turnMode == eInputMode.turnTouchButtons) && (inputMode.accelerateMode == eInputMode.accelerateTouchButton))
+		if ((inputMode.turnMode == eInputMode.turnTouchButton) && (inputMode.accelerateMode == eInputMode.accelerateTouchButton))
 			{
 				Input2.SetActive(true);
 			}
@@ -219,7 +219,7 @@ sInputMode inputMode = Configuration.Instance.getInputMode();
 		TouchHorn = false;
 		TouchNitro = false;
 		
-		if (_game.getGameState() == eGameState.start){
+		if (_game.getGameState() == eGameState.play){
 			leerTouch();
 			actualizarEjes();
 			leerAcelerometro();

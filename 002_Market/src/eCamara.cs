@@ -1,0 +1,5 @@
+public enum eCamara {
+	Camara1,
+	Camara2,
+	MaxCamaras
+}

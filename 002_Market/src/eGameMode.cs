@@ -1,0 +1,5 @@
+public enum eGameMode {
+	OneWay,
+	TwoWay,
+	Race
+}

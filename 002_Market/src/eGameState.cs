@@ -1,0 +1,7 @@
+public enum eGameState {
+	begin,
+	play,
+	pause,
+	end,
+	revive
+}

@@ -1,0 +1,8 @@
+public enum eInputMode {
+	turnAccelerometer,
+	turnTouchButton,
+	turnTouchArea,
+	accelerateTouchArea,
+	accelerateTouchButton,
+	accelerateAutomatic
+}

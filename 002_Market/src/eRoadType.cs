@@ -1,0 +1,19 @@
+public enum eRoadType {
+	RoadFieldSem,
+	RoadFieldSem2,
+	RoadFieldSem3,
+	RoadFieldSem4,
+	RoadDesert,
+	RoadDesert2,
+	RoadDesert3,
+	RoadForest,
+	RoadField,
+	RoadFieldEnd,
+	RoadConstruction,
+	RoadBridge,
+	RoadBridgeEnd,
+	RoadBridgeDesert,
+	RoadBridgeDesertEnd,
+	RoadCity,
+	RoadPort
+}

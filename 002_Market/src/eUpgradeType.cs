@@ -1,0 +1,5 @@
+public enum eUpgradeType {
+	Engine,
+	Brake,
+	Handling
+}

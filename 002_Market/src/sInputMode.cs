@@ -1,0 +1,4 @@
+public struct sInputMode {
+	public eInputMode turnMode;
+	public eInputMode accelerateMode;
+}

@@ -33,9 +33,8 @@ public static partial class World
 		GameObject go = Prefab("PrefabsList");
 		go.tag = "PrefabsList";
 		PrefabsList list = Add<PrefabsList>(go);
-		foreach (System.Reflection.FieldInfo field in typeof(PrefabsList).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
-			if (field.FieldType == typeof(GameObject[]))
-				field.SetValue(list, new GameObject[0]);
+		Set(list, "PlayerCars", PlayerCarPrefabs());
+		RacePrefabs(list);
 		return go;
 	}
 }

@@ -14,4 +14,16 @@ public static class GameData
 		{ "coins3", "com.racegame.coins3" },
 		{ "coins4", "com.racegame.coins4" },
 	};
+	// A car's engine, brake and handling grow by this share with its place in the list.
+	public const float CarStep = 0.05f;
+	public const float EngineForce = 400f, MaxRPM = 5000f, MinRPM = 1000f, BrakeForce = 8f, HandlingForce = 8f;
+	public static readonly float[] GearRatios = { 5f, 4f, 3f, 2.5f, 2f };
+	public const float CarMass = 100f;
+	public const int Paints = 3;
+	// The race: the road's width and lanes, the starting time and the time a checkpoint gives, in seconds.
+	public const float RoadWidth = 20f;
+	public const int Lanes = 4;
+	// A road piece's length: the player entering a piece lays the next one; a piece goes once 200 behind.
+	public const float RoadPieceLength = 200f;
+	public const float InitialTime = 120f, CheckpointTime = 90f;
 }

@@ -9,6 +9,7 @@ public static partial class World
 		s_scenes["PreLoading"] = PreLoadingScene;
 		s_scenes["SceneLoading"] = LoadingScene;
 		RegisterMenuScenes();
+		RegisterRaceScenes();
 	}
 
 	static void PreLoadingScene()

@@ -49,6 +49,7 @@ public static partial class World
 	static void CarSelectionScene()
 	{
 		GuiCamera();
+		Obj("Main Camera").AddComponent<Camera>();
 		GameObject platform = Obj("Base");
 		GameObject gui = Gui("GuiCarSelection");
 		TextMesh money = Text("LabelMoney", gui, 1100, 740);

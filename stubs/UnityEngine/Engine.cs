@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static List<string> Log = new List<string>();
 
 		public static IEnumerable<GameObject> Objects { get { return all.Where(g => g.Live).ToList(); } }
-		internal static IEnumerable<GameObject> Active { get { return all.Where(g => g.Live && g.activeInHierarchy).ToList(); } }
+		internal static IEnumerable<GameObject> Active { get { return all.Where(g => g.Live && g.activeInHierarchy); } }
 
 		public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
 		public static void Register(string path, Object asset) { resources[path] = asset; }

@@ -144,17 +144,18 @@ namespace UnityEngine
 
 			var boxes = Boxes().ToList();
 			var set = new HashSet<Collider>(boxes);
+			var mins = new Vector3[boxes.Count];
+			var maxs = new Vector3[boxes.Count];
+			var bodies = boxes.Select(b => b.attachedRigidbody).ToArray();
+			for (int i = 0; i < boxes.Count; i++) boxes[i].Box(out mins[i], out maxs[i]);
 			var now = new Dictionary<(Collider, Collider), bool>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
 				{
 					BoxCollider a = boxes[i], b = boxes[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if (!ra && !rb || ra == rb || a.gameObject == b.gameObject) continue;
-					a.Box(out Vector3 amin, out Vector3 amax);
-					b.Box(out Vector3 bmin, out Vector3 bmax);
-					Vector3 min = new Vector3(Mathf.Max(amin.x, bmin.x), Mathf.Max(amin.y, bmin.y), Mathf.Max(amin.z, bmin.z));
-					Vector3 max = new Vector3(Mathf.Min(amax.x, bmax.x), Mathf.Min(amax.y, bmax.y), Mathf.Min(amax.z, bmax.z));
+					if (!bodies[i] && !bodies[j] || bodies[i] == bodies[j] || a.gameObject == b.gameObject) continue;
+					Vector3 min = new Vector3(Mathf.Max(mins[i].x, mins[j].x), Mathf.Max(mins[i].y, mins[j].y), Mathf.Max(mins[i].z, mins[j].z));
+					Vector3 max = new Vector3(Mathf.Min(maxs[i].x, maxs[j].x), Mathf.Min(maxs[i].y, maxs[j].y), Mathf.Min(maxs[i].z, maxs[j].z));
 					if (min.x >= max.x || min.y >= max.y || min.z >= max.z) continue;
 					var key = (a, b);
 					bool trigger = a.isTrigger || b.isTrigger, was = touching.ContainsKey(key);

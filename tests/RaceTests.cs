@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+	static Game Game
+	{
+		get { return GameObject.Find("Game").GetComponent<Game>(); }
+	}
+
+	static GameObject Car
+	{
+		get { return Game.getPlayerCar(); }
+	}
+
+	/// Starts a race the way the time and input screens do, and lets the countdown run.
+	static void StartRace(eGameMode mode, eInputMode turn = eInputMode.turnTouchButton, eInputMode accelerate = eInputMode.accelerateTouchButton, bool night = false)
+	{
+		Play.Start();
+		Configuration.Instance.setGameMode(mode);
+		Configuration.Instance.setNightMode(night);
+		Configuration.Instance.setTurnMode(turn);
+		Configuration.Instance.setAccelerationMode(accelerate);
+		Configuration.Instance.setInputSelectionShowed();
+		Configuration.Instance.loadIngame();
+		Engine.Run(2.5f);
+	}
+
+	static Vector2 Pixel(string button)
+	{
+		GameObject go = Engine.Objects.First(o => o.name == button && o.activeInHierarchy && o.layer == World.GuiLayer);
+		Vector3 p = go.transform.position - World.GuiCameraPosition;
+		return new Vector2(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f);
+	}
+
+	static void Tap(string button)
+	{
+		Vector2 p = Pixel(button);
+		Device.Tap(p.x, p.y);
+	}
+
+	static void Hold(string button, float seconds)
+	{
+		Vector2 p = Pixel(button);
+		Device.Hold(p.x, p.y, seconds);
+	}
+
+	static float Number(string label)
+	{
+		return float.Parse(Play.Text(label), NumberStyles.Any, CultureInfo.CurrentCulture);
+	}
+
+	static bool Shown(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		return go != null;
+	}
+
+	[Fact]
+	public void TheChosenCarStandsOnTheRoadAndTheCountdownStartsTheRace()
+	{
+		Play.Start();
+		Market.Store.Instance.FindCoin().Stock = 10000;
+		Market.Store.Instance.buyCar(Market.Store.Instance.FindCarTicket(ePlayerCarType.CarHummer));
+		Market.Store.Instance.buyCarUpgrade(Market.Store.Instance.FindUpgradeTicket(ePlayerCarType.CarHummer, eUpgradeType.Engine));
+		Configuration.Instance.setPlayerCarType(ePlayerCarType.CarHummer);
+		Configuration.Instance.setPlayerCarColor(ePlayerCarType.CarHummer, 2);
+		Configuration.Instance.setGameMode(eGameMode.OneWay);
+		Configuration.Instance.setInputSelectionShowed();
+		Configuration.Instance.loadIngame();
+		Engine.Frame();
+		Engine.Frame();
+		List<string> counted = new List<string>();
+		for (int frame = 0; frame < 300 && (GameObject.Find("Game") == null || Game.getGameState() != eGameState.play); frame++)
+		{
+			Engine.Frame();
+			foreach (string count in new[] { "3", "2", "1", "GO" })
+				if (Shown(count) && (counted.Count == 0 || counted[counted.Count - 1] != count))
+					counted.Add(count);
+		}
+
+		Assert.Equal(new[] { "3", "2", "1", "GO" }, counted);
+		Assert.Equal(eGameState.play, Game.getGameState());
+		CarController car = Car.GetComponent<CarController>();
+		Assert.Equal(ePlayerCarType.CarHummer, car.getCarType());
+		Assert.Equal(car.engine.getNextLevel() - 0.05f * car.engine.getOriginalLevel(), car.engine.getLevel(), 3);
+		Assert.Equal("PlayerCarHummerPaint2", car.transform.FindChild("Body").renderer.material.name);
+		Assert.Equal(GameData.RoadWidth / 2f, Car.transform.position.x);
+		Assert.True(Shown("LabelSpeed"));
+		AudioSource music = GameObject.Find("MusicSource").audio;
+		Assert.Equal("tr1", music.clip.name);
+		Assert.True(music.isPlaying);
+	}
+
+	[Fact]
+	public void TouchButtonsAccelerateBrakeAndSteerWithinTheRoad()
+	{
+		StartRace(eGameMode.OneWay);
+		float start = Number("LabelSpeed");
+		Hold("btn_accelerate", 3f);
+		float fast = Number("LabelSpeed");
+		Hold("btn_brake", 1f);
+		float slower = Number("LabelSpeed");
+		Assert.True(fast > start + 50, start + " -> " + fast);
+		Assert.True(slower < fast - 10, fast + " -> " + slower);
+
+		float x = Car.transform.position.x;
+		Hold("btn_right", 1f);
+		Assert.True(Car.transform.position.x > x + 1);
+		Hold("btn_left", 10f);
+		Assert.Equal(1f, Car.transform.position.x);
+		Hold("btn_right", 10f);
+		Assert.Equal(GameData.RoadWidth - 1f, Car.transform.position.x);
+	}
+
+	[Fact]
+	public void AutomaticModeAcceleratesByItselfAndTheTouchAreasSteer()
+	{
+		StartRace(eGameMode.OneWay, eInputMode.turnTouchArea, eInputMode.accelerateAutomatic);
+		float start = Number("LabelSpeed");
+		Engine.Run(3f);
+		Assert.True(Number("LabelSpeed") > start + 50);
+		float x = Car.transform.position.x;
+		Hold("area_turn_left", 1f);
+		Assert.True(Car.transform.position.x < x - 1);
+	}
+
+	[Fact]
+	public void TheAccelerometerModeSteersByTiltAndAcceleratesOnTheArea()
+	{
+		StartRace(eGameMode.OneWay, eInputMode.turnAccelerometer, eInputMode.accelerateTouchArea);
+		float start = Number("LabelSpeed");
+		Engine.Acceleration = new Vector3(0.5f, 0, 0);
+		Hold("area_accelerate", 2f);
+		Assert.True(Number("LabelSpeed") > start + 30);
+		Assert.True(Car.transform.position.x > GameData.RoadWidth / 2f + 1);
+	}
+
+	[Fact]
+	public void NitroOnceChargedBurnsAndRaisesTheEngine()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 5f);
+		CarController car = Car.GetComponent<CarController>();
+		float speed = Number("LabelSpeed"), charged = Game.getNitro(), maxRPM = car.engine.maxRPM;
+		Hold("btn_nitro", 1f);
+		Assert.True(charged >= 4, "nitro " + charged);
+		Assert.True(Game.getNitro() < charged, charged + " -> " + Game.getNitro());
+		Assert.True(car.engine.maxRPM > maxRPM);
+		Assert.True(Number("LabelSpeed") > speed);
+	}
+
+	[Fact]
+	public void TheHornMakesTheCarAheadChangeLaneAndTheCameraButtonSwitchesCamera()
+	{
+		StartRace(eGameMode.OneWay);
+		GameObject traffic = Game.getIACar();
+		IACarController ia = traffic.GetComponent<IACarController>();
+		ia.setIsActive(true);
+		ia.setNumeroCarril(3);
+		traffic.transform.position = Car.transform.position + new Vector3(0, 0.2f, 12f);
+		Tap("btn_horn");
+		Engine.Run(3f);
+		Assert.True(traffic.transform.position.x > 13.5f, "x " + traffic.transform.position.x);
+
+		Assert.Equal(eCamara.Camara2, Configuration.Instance.getCamara());
+		Tap("btn_camara");
+		Assert.Equal(eCamara.Camara1, Configuration.Instance.getCamara());
+		Assert.Equal(3f, GameObject.Find("Main Camera").transform.position.y, 1);
+	}
+}

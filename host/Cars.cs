@@ -27,6 +27,12 @@ public static partial class World
 		BoxCollider zone = overtake.AddComponent<BoxCollider>();
 		zone.isTrigger = true;
 		zone.size = new Vector3(GameData.RoadWidth, 1.5f, 6f);
+		GameObject behind = Prefab("IACarDelete", car);
+		behind.transform.localPosition = new Vector3(0, 0, -40f);
+		BoxCollider retire = behind.AddComponent<BoxCollider>();
+		retire.isTrigger = true;
+		retire.size = new Vector3(GameData.RoadWidth * 3f, 4f, 10f);
+		behind.AddComponent<IACarDelete>();
 		GameObject shadow = Prefab("Shadow", car);
 		shadow.tag = "CarShadow";
 		shadow.AddComponent<CarShadowController>();

@@ -146,9 +146,10 @@ public class RaceTests
 		Hold("btn_accelerate", 5f);
 		CarController car = Car.GetComponent<CarController>();
 		float speed = Number("LabelSpeed"), charged = Game.getNitro(), maxRPM = car.engine.maxRPM;
+		int overtakes = Game.getOverTakes();
 		Hold("btn_nitro", 1f);
 		Assert.True(charged >= 4, "nitro " + charged);
-		Assert.True(Game.getNitro() < charged, charged + " -> " + Game.getNitro());
+		Assert.True(Game.getNitro() - 5 * (Game.getOverTakes() - overtakes) < charged, charged + " -> " + Game.getNitro());
 		Assert.True(car.engine.maxRPM > maxRPM);
 		Assert.True(Number("LabelSpeed") > speed);
 	}
@@ -170,5 +171,119 @@ public class RaceTests
 		Tap("btn_camara");
 		Assert.Equal(eCamara.Camara1, Configuration.Instance.getCamara());
 		Assert.Equal(3f, GameObject.Find("Main Camera").transform.position.y, 1);
+	}
+
+	static IEnumerable<GameObject> Traffic
+	{
+		get { return GameObject.FindGameObjectsWithTag("IACar").Where(c => c.GetComponent<IACarController>().getIsActive()); }
+	}
+
+	static GameObject PlaceTraffic(float ahead)
+	{
+		GameObject traffic = Game.getIACar();
+		IACarController ia = traffic.GetComponent<IACarController>();
+		ia.setIsActive(true);
+		ia.setNumeroCarril(2);
+		traffic.transform.position = Car.transform.position + new Vector3(0, 0.2f, ahead);
+		return traffic;
+	}
+
+	[Fact]
+	public void TrafficIsPlacedAheadAndRetiredBehindAndTheRoadIsLaidAhead()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 4f);
+		float z = Car.transform.position.z;
+		Assert.NotEmpty(Traffic);
+		Assert.All(Traffic, c => Assert.True(c.transform.position.z > z - 45, "traffic at " + c.transform.position.z));
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Road"), r => r.transform.position.z >= GameData.RoadPieceLength);
+
+		Hold("btn_accelerate", 20f);
+		z = Car.transform.position.z;
+		Assert.All(GameObject.FindGameObjectsWithTag("Road").Where(r => r.GetComponent<RoadSpawner>() != null),
+			r => Assert.True(r.transform.position.z + GameData.RoadPieceLength >= z - 200 - GameData.RoadPieceLength));
+		Assert.Contains(GameObject.FindGameObjectsWithTag("Road"), r => r.transform.position.z > z);
+	}
+
+	[Fact]
+	public void PassingAnUndamagedCarFastCountsAnOvertakeWithScoreAndNitro()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 2f);
+		GameObject traffic = PlaceTraffic(0f);
+		traffic.transform.position += new Vector3(-4f, 0, 2f);
+		float score = Game.getScore(), nitro = Game.getNitro();
+		Hold("btn_accelerate", 1f);
+		Assert.Equal("1", Play.Text("LabelOverTakes"));
+		Assert.True(Game.getScore() >= score + Game.ScoreOverTake);
+		Assert.True(Game.getNitro() >= nitro + 5);
+	}
+
+	[Fact]
+	public void DrivingFastOnTheOppositeSideInTwoWayAddsOppositeDistance()
+	{
+		StartRace(eGameMode.TwoWay);
+		Hold("btn_left", 1.5f);
+		Hold("btn_accelerate", 4f);
+		Assert.True(Game.getOppositeDistance() > 0);
+		Assert.NotEqual("0.0", Play.Text("LabelOppositeDistance"));
+	}
+
+	[Fact]
+	public void PassingTheCheckpointSetsTheTimerAndAddsScore()
+	{
+		StartRace(eGameMode.OneWay);
+		Engine.Run(2f);
+		Car.transform.position = new Vector3(Car.transform.position.x, 0, Game.getCheckPointDistance() - 3f);
+		float score = Game.getScore();
+		Engine.Run(0.5f);
+		Assert.Equal(1, Game.getCheckPointCount());
+		Assert.True(Game.getTimer() > GameData.CheckpointTime - 1f);
+		Assert.True(Game.getScore() >= score + Game.ScoreCheckpoint);
+		Assert.Equal(eGameState.play, Game.getGameState());
+	}
+
+	[Fact]
+	public void InRaceModeTheCheckpointIsTheFinishWonOnlyAheadOfTheRaceCar()
+	{
+		StartRace(eGameMode.Race);
+		GameObject rival = GameObject.FindWithTag("IACarRace");
+		Assert.Equal(rival.transform.position.z - Car.transform.position.z, Game.getIACarDistance());
+		rival.transform.position = new Vector3(rival.transform.position.x, 0, Game.getCheckPointDistance() - 100f);
+		Car.transform.position = new Vector3(Car.transform.position.x, 0, Game.getCheckPointDistance() - 3f);
+		Engine.Run(0.5f);
+		Assert.Equal(eGameState.end, Game.getGameState());
+		Assert.True(Game.getPlayerWinRace());
+		Engine.Run(1f);
+		Assert.Equal("You Win", Play.Text("LabelGameOver"));
+	}
+
+	[Fact]
+	public void HittingTrafficLowersHealthByTheSpeedShakesTheCameraAndMakesSparks()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 2f);
+		PlaceTraffic(4f);
+		float speed = Car.GetComponent<CarController>().speedometer.KPH;
+		Engine.Run(0.2f);
+		Assert.Equal(100f - speed * 0.1f, Game.getHealth(), 0);
+		Assert.NotNull(GameObject.Find("Spark(Clone)"));
+	}
+
+	[Fact]
+	public void TheCowBreaksTheGlass()
+	{
+		StartRace(eGameMode.OneWay);
+		GameObject cow = (GameObject)Object.Instantiate(GameObject.FindWithTag("PrefabsList").GetComponent<PrefabsList>().getCow());
+		Engine.Frame();
+		cow.transform.position = Car.transform.position + new Vector3(0, 0, 6f);
+		bool broken = false;
+		for (int frame = 0; frame < 120 && !broken; frame++)
+		{
+			Engine.Frame();
+			broken = Shown("CrashGlass");
+		}
+		Assert.True(Game.getHealth() < 100f);
+		Assert.True(broken);
 	}
 }

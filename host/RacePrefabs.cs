@@ -94,12 +94,12 @@ public static partial class World
 		box.size = new Vector3(width, height, length);
 	}
 
-	/// The cow: tag cow, a box, the Animator it triggers; a kinematic Rigidbody so that traffic hits it too.
+	/// The cow: tag cow, a box, the Animator it triggers; a Rigidbody so that traffic hits it too.
 	static GameObject CowPrefab()
 	{
 		GameObject cow = Prefab("CowHD");
 		cow.tag = "cow";
-		cow.AddComponent<Rigidbody>().isKinematic = true;
+		cow.AddComponent<Rigidbody>();
 		Box(cow, 1f, 1.5f, 2.2f);
 		Add<CowController>(cow, "_animator", cow.AddComponent<Animator>());
 		return cow;

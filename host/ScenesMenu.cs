@@ -155,7 +155,7 @@ public static partial class World
 		GameObject panel = Obj("panel_gdpr", gui);
 		Button("btn_gdpr_no", panel, 540, 200, false);
 		Button("btn_gdpr_revoke", panel, 740, 200, false);
-		Button("btn_cruz", gui, 1180, 720, false);
+		Button("btn_cruz", gui, 1180, 600, false);
 		return Add<GuiInGameOptions>(gui, "Layer", GuiMask,
 			"_btn_back", Button("btn_back", gui, 100, 720, false),
 			"_btn_mainmenu", Button("btn_mainmenu", gui, 440, 100, false),

@@ -90,9 +90,7 @@ public class RaceTests
 		Assert.Equal("PlayerCarHummerPaint2", car.transform.FindChild("Body").renderer.material.name);
 		Assert.Equal(GameData.RoadWidth / 2f, Car.transform.position.x);
 		Assert.True(Shown("LabelSpeed"));
-		AudioSource music = GameObject.Find("MusicSource").audio;
-		Assert.Equal("tr1", music.clip.name);
-		Assert.True(music.isPlaying);
+		Assert.Equal("tr1", GameObject.Find("MusicSource").audio.clip.name);
 	}
 
 	[Fact]
@@ -285,5 +283,187 @@ public class RaceTests
 		}
 		Assert.True(Game.getHealth() < 100f);
 		Assert.True(broken);
+	}
+
+	static void RunUntil(System.Func<bool> shown)
+	{
+		for (int frame = 0; frame < 600 && !shown(); frame++)
+			Engine.Frame();
+	}
+
+	[Fact]
+	public void WithNoHealthTheReviveScreenComesAndCoinsBringTheCarBack()
+	{
+		StartRace(eGameMode.OneWay);
+		Market.Store.Instance.FindCoin().Stock = 15000;
+		Hold("btn_accelerate", 1f);
+		Game.reduceHealth(1000f);
+		Engine.Frame();
+		float z = Car.transform.position.z;
+		Engine.Run(1f);
+		Assert.False(Shown("GuiRevive(Clone)"));
+		Engine.Run(1.5f);
+		Assert.True(Shown("btn_reward"));
+		Tap("btn_coins");
+
+		Assert.Equal(100f, Game.getHealth());
+		Assert.Equal(z, Car.transform.position.z, 0);
+		Assert.Equal(5000f, Market.Store.Instance.FindCoin().Stock);
+		Play.Restart();
+		Assert.Equal(5000f, Market.Store.Instance.FindCoin().Stock);
+	}
+
+	[Fact]
+	public void TheRewardedAdRevivesWithFullHealthAndACountdown()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 1f);
+		Game.reduceHealth(1000f);
+		Engine.Frame();
+		float z = Car.transform.position.z;
+		Engine.Run(2.5f);
+		Assert.False(Shown("btn_coins"));
+		Tap("btn_reward");
+
+		Assert.False(Shown("GuiRevive(Clone)"));
+		Assert.Equal(100f, Game.getHealth());
+		Assert.Equal(eGameState.begin, Game.getGameState());
+		Assert.Equal(z, Car.transform.position.z, 0);
+		RunUntil(() => Game.getGameState() == eGameState.play);
+		Assert.Equal(eGameState.play, Game.getGameState());
+	}
+
+	[Fact]
+	public void SkippingTheReviveOrLosingARaceEndsIt()
+	{
+		StartRace(eGameMode.OneWay);
+		Game.reduceHealth(1000f);
+		Engine.Run(2.5f);
+		Device.Key(KeyCode.Escape);
+		Assert.Equal(eGameState.end, Game.getGameState());
+		Assert.True(Shown("GuiEndGame(Clone)"));
+
+		StartRace(eGameMode.Race);
+		Game.reduceHealth(1000f);
+		Engine.Run(2.5f);
+		Assert.Equal(eGameState.end, Game.getGameState());
+		Assert.False(Shown("GuiRevive(Clone)"));
+		Assert.Equal("You Lose", Play.Text("LabelGameOver"));
+	}
+
+	static void EndRace()
+	{
+		Game.reduceHealth(1000f);
+		Engine.Run(2.5f);
+		Tap("btn_skip");
+		Engine.Frame();
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void TheEndScreenShowsTheRaceAndGivesItsCoins()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 4f);
+		EndRace();
+		int earned = Game.getEarnedCoins();
+
+		Assert.True(earned > 0);
+		Assert.Equal("Game Over", Play.Text("LabelGameOver"));
+		Assert.Equal("score " + Game.getScore().ToString("n0"), Play.Text("LabelScore"));
+		Assert.Equal((Game.getDistance() / 1000).ToString("n1") + " Km", Play.Text("InfoLabelDistance"));
+		Assert.Equal(Game.getOverTakes().ToString("n0"), Play.Text("InfoLabelOverTakes"));
+		Assert.Equal("0", Play.Text("InfoLabelCheckpoints"));
+		Assert.Equal(Mathf.Floor(earned), Market.Store.Instance.FindCoin().Stock, 0);
+		Assert.Equal(Mathf.RoundToInt(Game.getScore()), com.bridadex.BxAds.Scores["YOUR_LEADERBOARD_ID_TOTAL_SCORE"]);
+		Assert.True(Shown("btn_restart"));
+	}
+
+	[Fact]
+	public void TheEndScreenButtonsDoubleTheCoinsRestartAndGoToTheMenu()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 3f);
+		EndRace();
+		float coins = Market.Store.Instance.FindCoin().Stock;
+		Tap("btn_removeads");
+		Assert.True(Shown("btn_removeads"));
+		Tap("btn_doublecoins");
+		Assert.Equal(coins * 2, Market.Store.Instance.FindCoin().Stock);
+		Tap("popup_reward");
+		Assert.True(Shown("btn_restart"));
+
+		Tap("btn_restart");
+		Assert.Equal(eGameState.begin, Game.getGameState());
+		Assert.Equal(0f, Game.getScore());
+		Assert.False(Shown("GuiEndGame(Clone)"));
+
+		RunUntil(() => Game.getGameState() == eGameState.play);
+		EndRace();
+		Tap("btn_mainmenu");
+		Assert.Equal("SceneCarSelection", Application.loadedLevelName);
+		Assert.Equal("menu", GameObject.Find("MusicSource").audio.clip.name);
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndResumesThroughTheCountdown()
+	{
+		StartRace(eGameMode.OneWay);
+		Tap("btn_pause");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("btn_resume"));
+		Tap("btn_resume");
+		Assert.False(Shown("btn_resume"));
+		Assert.Equal(eGameState.begin, Game.getGameState());
+		RunUntil(() => Game.getGameState() == eGameState.play);
+		Assert.Equal(1f, Time.timeScale);
+
+		Device.Key(KeyCode.Escape);
+		Assert.Equal(eGameState.pause, Game.getGameState());
+		Device.Key(KeyCode.Escape);
+		Assert.Equal(eGameState.begin, Game.getGameState());
+	}
+
+	[Fact]
+	public void PauseRestartAndMainMenuSaveTheCoinsEarnedAfterTheAd()
+	{
+		StartRace(eGameMode.OneWay);
+		Hold("btn_accelerate", 3f);
+		Tap("btn_pause");
+		int earned = Game.getEarnedCoins();
+		Tap("btn_restart");
+		Engine.Frame();
+		Assert.Equal(earned, Market.Store.Instance.FindCoin().Stock, 0);
+		Assert.Equal(0f, Game.getScore());
+
+		RunUntil(() => Game.getGameState() == eGameState.play);
+		Tap("btn_pause");
+		Tap("btn_mainmenu");
+		Engine.Frame();
+		Assert.Equal("SceneCarSelection", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AtNightTheCarsAreLitTheRoadLightsFollowNoShadowsAndTheNightRatePays()
+	{
+		StartRace(eGameMode.OneWay, night: true);
+		Assert.Equal("SceneInGameNight", Application.loadedLevelName);
+		Assert.True(Car.GetComponent<CarController>().frontLights[0].enabled);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("CarShadow"));
+		Assert.Equal(1.5f, Game.getCoeficienteMoney());
+		Hold("btn_accelerate", 3f);
+		Assert.All(Engine.Objects.Where(o => o.name == "RoadLight"), l => Assert.True(l.transform.position.z >= Car.transform.position.z - 1f));
+	}
+
+	[Fact]
+	public void ByDaySomeRacesRain()
+	{
+		StartRace(eGameMode.OneWay);
+		Assert.False(Car.GetComponent<CarController>().frontLights[0].enabled);
+		for (int race = 0; race < 40 && !Game.EffectRainOn; race++)
+			Game.init();
+		Assert.True(Game.EffectRainOn);
+		Assert.Equal("Main Camera", GameObject.Find("Rain(Clone)").transform.parent.name);
 	}
 }

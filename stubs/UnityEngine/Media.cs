@@ -17,7 +17,6 @@ namespace UnityEngine
 		public bool ignoreListenerVolume;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 

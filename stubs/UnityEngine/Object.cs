@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return Alive(o); }
 		public override bool Equals(object o) { return this == (o as Object); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
@@ -64,8 +63,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type t)
 		{
-			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(t, true);
 			c.go = this;
 			comps.Add(c);
@@ -96,8 +93,6 @@ namespace UnityEngine
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public AudioSource audio { get { return go.audio; } }
 		public Collider collider { get { return go.collider; } }
@@ -122,17 +117,13 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call { mb = this, method = methodName, due = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(c => c.mb == (object)this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.mb == (object)this && c.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(c => c.mb == (object)this && c.method == methodName); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent) { }
 	}
 }

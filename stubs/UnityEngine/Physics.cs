@@ -36,7 +36,7 @@ namespace UnityEngine
 	public class WheelCollider : Collider
 	{
 		public Vector3 center;
-		public float radius = 0.5f, suspensionDistance = 0.1f, motorTorque, brakeTorque, steerAngle;
+		public float radius = 0.5f, suspensionDistance = 0.1f, motorTorque;
 		public float rpm { get; internal set; }
 	}
 
@@ -44,7 +44,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1;
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 	}
 
@@ -56,9 +56,7 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 		public ContactPoint[] contacts;
 	}
 
@@ -117,7 +115,6 @@ namespace UnityEngine
 			return t0 <= t1;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = Default) { return RaycastAll(ray.origin, ray.direction, distance, layerMask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = Default)
 		{
 			RaycastHit[] h = RaycastAll(origin, direction, distance, layerMask);
@@ -140,7 +137,7 @@ namespace UnityEngine
 				r.velocity += f * (w.motorTorque / (w.radius * r.mass) * dt);
 				w.rpm = Vector3.Dot(r.velocity, f) / (2 * Mathf.PI * w.radius) * 60;
 			}
-			foreach (Rigidbody r in live.OfType<Rigidbody>()) r.transform.position += r.velocity * dt;
+			foreach (Rigidbody r in live.OfType<Rigidbody>()) if (!r.isKinematic) r.transform.position += r.velocity * dt;
 
 			var boxes = Boxes().ToList();
 			var set = new HashSet<Collider>(boxes);

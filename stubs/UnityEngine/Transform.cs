@@ -28,10 +28,7 @@ namespace UnityEngine
 				rotation = r;
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		public Transform root { get { return _parent is null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		internal List<Transform> Children { get { return children; } }
 
@@ -59,7 +56,6 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return _parent is null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
@@ -75,7 +71,6 @@ namespace UnityEngine
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
 		{

@@ -5,14 +5,9 @@ using Xunit;
 /// The menu screens, played by touch and the back key from the start of the game.
 public class MenuTests
 {
-	/// Taps the pixel a button sits on, as the screen print shows it.
 	static void Tap(params string[] buttons)
 	{
-		foreach (string button in buttons)
-		{
-			Vector3 p = GameObject.Find(button).transform.position - World.GuiCameraPosition;
-			Device.Tap(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f);
-		}
+		Play.Tap(buttons);
 	}
 
 	static void Back()
@@ -22,7 +17,7 @@ public class MenuTests
 
 	static bool Shown(string name)
 	{
-		return GameObject.Find(name) != null;
+		return Play.Shown(name);
 	}
 
 	static string Level

@@ -23,6 +23,27 @@ public static class Play
 		Start(false);
 	}
 
+	/// The pixel a button sits on, as the screen print shows it.
+	public static Vector2 Pixel(string button)
+	{
+		Vector3 p = GameObject.Find(button).transform.position - World.GuiCameraPosition;
+		return new Vector2(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f);
+	}
+
+	public static void Tap(params string[] buttons)
+	{
+		foreach (string button in buttons)
+		{
+			Vector2 p = Pixel(button);
+			Device.Tap(p.x, p.y);
+		}
+	}
+
+	public static bool Shown(string name)
+	{
+		return GameObject.Find(name) != null;
+	}
+
 	public static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<TextMesh>().text;

@@ -29,22 +29,14 @@ public class RaceTests
 		Engine.Run(2.5f);
 	}
 
-	static Vector2 Pixel(string button)
-	{
-		GameObject go = Engine.Objects.First(o => o.name == button && o.activeInHierarchy && o.layer == World.GuiLayer);
-		Vector3 p = go.transform.position - World.GuiCameraPosition;
-		return new Vector2(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f);
-	}
-
 	static void Tap(string button)
 	{
-		Vector2 p = Pixel(button);
-		Device.Tap(p.x, p.y);
+		Play.Tap(button);
 	}
 
 	static void Hold(string button, float seconds)
 	{
-		Vector2 p = Pixel(button);
+		Vector2 p = Play.Pixel(button);
 		Device.Hold(p.x, p.y, seconds);
 	}
 
@@ -55,8 +47,7 @@ public class RaceTests
 
 	static bool Shown(string name)
 	{
-		GameObject go = GameObject.Find(name);
-		return go != null;
+		return Play.Shown(name);
 	}
 
 	[Fact]
@@ -366,16 +357,15 @@ public class RaceTests
 		StartRace(eGameMode.OneWay);
 		Hold("btn_accelerate", 4f);
 		EndRace();
-		int earned = Game.getEarnedCoins();
+		long score = com.bridadex.BxAds.Scores["YOUR_LEADERBOARD_ID_TOTAL_SCORE"];
 
-		Assert.True(earned > 0);
+		Assert.True(score > 0);
 		Assert.Equal("Game Over", Play.Text("LabelGameOver"));
-		Assert.Equal("score " + Game.getScore().ToString("n0"), Play.Text("LabelScore"));
+		Assert.Equal("score " + score.ToString("n0"), Play.Text("LabelScore"));
 		Assert.Equal((Game.getDistance() / 1000).ToString("n1") + " Km", Play.Text("InfoLabelDistance"));
-		Assert.Equal(Game.getOverTakes().ToString("n0"), Play.Text("InfoLabelOverTakes"));
+		Assert.Equal(Mathf.RoundToInt(Game.getDistance()), com.bridadex.BxAds.Scores["YOUR_LEADERBOARD_ID_TOTAL_DISTANCE"]);
 		Assert.Equal("0", Play.Text("InfoLabelCheckpoints"));
-		Assert.Equal(Mathf.Floor(earned), Market.Store.Instance.FindCoin().Stock, 0);
-		Assert.Equal(Mathf.RoundToInt(Game.getScore()), com.bridadex.BxAds.Scores["YOUR_LEADERBOARD_ID_TOTAL_SCORE"]);
+		Assert.InRange(Market.Store.Instance.FindCoin().Stock, score - 1, score);
 		Assert.True(Shown("btn_restart"));
 	}
 

@@ -98,7 +98,6 @@ namespace UnityEngine
 			Touches.Clear();
 			KeysDown.Clear();
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += Step;
 		}
 
 		static bool Tick(string message)

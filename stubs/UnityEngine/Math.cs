@@ -100,7 +100,6 @@ namespace UnityEngine
 				float ez = (float)Math.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
 				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
 			}
-			set { this = Euler(value); }
 		}
 		static float Deg(float r) { float d = r * Mathf.Rad2Deg % 360; return d < 0 ? d + 360 : d; }
 	}

@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float timeScale = 1, fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : Engine.Step * timeScale; } }
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 	}
 
 	public static class Debug

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		public Vector3 localPosition;
@@ -72,15 +70,8 @@ namespace UnityEngine
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
 
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulerAngles);
-			else rotation = Quaternion.Euler(eulerAngles) * rotation;
-		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? rotation * translation : translation;
-		}
+		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Translate(Vector3 translation) { position += rotation * translation; }
 	}
 }

@@ -38,6 +38,7 @@ public static partial class World
 			new CameraController.Camara { Altura = 6f, Inclinacion = 20f, DesplazamientoZ = 12f, PlayerPos = false } });
 
 		GameObject guiCamera = GuiCamera();
+		guiCamera.AddComponent<FPS>();
 		Add<GUIController>(guiCamera, "GuiInGameType", HudPrefab(), "GuiEndGameType", EndGamePrefab(),
 			"GuiReviveType", RevivePrefab(), "GuiInGameOptionsType", PausePrefab());
 		GameObject countDown = Gui("CountDown");

@@ -72,14 +72,6 @@ public static partial class World
 		return gui;
 	}
 
-	static GameObject Area(string name, GameObject parent, float x, float y, float width, float height)
-	{
-		GameObject area = Button(name, parent, x, y);
-		area.transform.position += Vector3.forward;
-		area.GetComponent<BoxCollider>().size = new Vector3(width / 100f, height / 100f, 0.1f);
-		return area;
-	}
-
 	static GameObject HudPrefab()
 	{
 		GameObject hud = GuiPrefab("HUD");

@@ -63,10 +63,7 @@ public static partial class World
 		Button("btn_colorright", gui, 780, 160, false);
 		Button("btn_back", gui, 100, 720, false);
 		Button("btn_store", gui, 900, 720, false);
-		GameObject area = Obj("area_rotation", gui);
-		area.layer = GuiLayer;
-		area.transform.position = Pixel(640, 400) + Vector3.forward;
-		area.AddComponent<BoxCollider>().size = new Vector3(6f, 3f, 0.1f);
+		Area("area_rotation", gui, 640, 400, 600, 300);
 		Add<GuiCarSelection>(gui,
 			"Layer", GuiMask,
 			"btn_play", Button("btn_play", gui, 1100, 60, false),

@@ -309,10 +309,7 @@ public class RaceTests
 	{
 		StartRace(eGameMode.OneWay);
 		Hold("btn_accelerate", 1f);
-		Game.reduceHealth(1000f);
-		Engine.Frame();
-		float z = Car.transform.position.z;
-		Engine.Run(2.5f);
+		float z = LoseAllHealth();
 		Assert.False(Shown("btn_coins"));
 		Tap("btn_reward");
 
@@ -328,24 +325,31 @@ public class RaceTests
 	public void SkippingTheReviveOrLosingARaceEndsIt()
 	{
 		StartRace(eGameMode.OneWay);
-		Game.reduceHealth(1000f);
-		Engine.Run(2.5f);
+		LoseAllHealth();
 		Device.Key(KeyCode.Escape);
 		Assert.Equal(eGameState.end, Game.getGameState());
 		Assert.True(Shown("GuiEndGame(Clone)"));
 
 		StartRace(eGameMode.Race);
-		Game.reduceHealth(1000f);
-		Engine.Run(2.5f);
+		LoseAllHealth();
 		Assert.Equal(eGameState.end, Game.getGameState());
 		Assert.False(Shown("GuiRevive(Clone)"));
 		Assert.Equal("You Lose", Play.Text("LabelGameOver"));
 	}
 
-	static void EndRace()
+	/// Empties the health and waits for the revive screen; returns where the car stopped.
+	static float LoseAllHealth()
 	{
 		Game.reduceHealth(1000f);
+		Engine.Frame();
+		float z = Car.transform.position.z;
 		Engine.Run(2.5f);
+		return z;
+	}
+
+	static void EndRace()
+	{
+		LoseAllHealth();
 		Tap("btn_skip");
 		Engine.Frame();
 		Engine.Frame();

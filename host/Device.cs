@@ -1,4 +1,4 @@
-// The touch screen and back key of the device: taps, holds and keys typed as lines, and the screen printed back.
+// The touch screen, back key and tilt of the device: taps, holds, keys and tilts typed as lines, and the screen printed back.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -58,13 +58,15 @@ public static class Device
 			case "hold": Hold(f(1), f(2), f(3)); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "wait": Wait(f(1)); break;
+			case "tilt": Engine.Acceleration.x = f(1); break;
 			case "quit": return false;
-			default: Console.WriteLine("? tap X Y | hold X Y SECONDS | key Escape | wait SECONDS | quit"); break;
+			default: Console.WriteLine("? tap X Y | hold X Y SECONDS | key Escape | wait SECONDS | tilt X | quit"); break;
 		}
 		return !Engine.QuitRequested;
 	}
 
-	/// The screen: the loaded level, each active text and each active button with the pixel that hits it.
+	/// The screen: the loaded level, each active text, level bar and player car, and each active button with the pixel
+	/// that hits it, lit or not.
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -74,12 +76,30 @@ public static class Device
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null && !string.IsNullOrEmpty(text.text))
 				sb.AppendLine("  " + go.name + ": " + text.text.Replace("\n", " "));
+			if (go.GetComponent<LevelBar>() != null)
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0}: {1:0}% next {2:0}% max {3:0}%", go.name,
+					Width(go, "Level"), Width(go, "NextLevel"), Width(go, "MaxLevel")));
+			if (go.GetComponent<LevelBarHealth>() != null)
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  Health: {0:0}%", go.GetComponent<LevelBarHealth>().health * 100f));
+			if (go.GetComponent<LevelBarNitro>() != null)
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  Nitro: {0:0}%", go.GetComponent<LevelBarNitro>().health * 100f));
+			if (go.tag == "PlayerCar" && go.GetComponent<CarController>() != null)
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0}: paint {1}, x {2:0.0}", go.name,
+					go.transform.FindChild("Body").GetComponent<Renderer>().sharedMaterial.name, go.transform.position.x));
 		}
 		foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy && o.layer == World.GuiLayer && o.GetComponent<BoxCollider>() != null))
 		{
 			Vector3 p = go.transform.position - World.GuiCameraPosition;
-			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  [{0}] tap {1:0} {2:0}", go.name, p.x * 100f + UnityEngine.Screen.width / 2f, p.y * 100f + UnityEngine.Screen.height / 2f));
+			Transform light = go.transform.FindChild(go.name + "_on");
+			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  [{0}] tap {1:0} {2:0}{3}", go.name, p.x * 100f + UnityEngine.Screen.width / 2f,
+				p.y * 100f + UnityEngine.Screen.height / 2f, light != null && light.gameObject.activeSelf ? " (on)" : ""));
 		}
 		return sb.ToString();
+	}
+
+	/// A level bar's part, as the share of the bar it fills.
+	static float Width(GameObject bar, string part)
+	{
+		return bar.transform.FindChild(part).localScale.x * 100f;
 	}
 }

@@ -111,6 +111,7 @@ public static partial class World
 	{
 		GameObject end = GuiPrefab("GuiEndGame");
 		GameObject buttons = Prefab("Botonera", end), labels = Prefab("Labels", end), popup = Button("popup_reward", end, 640, 400);
+		popup.SetActive(false);
 		Button("btn_restart", buttons, 440, 100, false);
 		Button("btn_mainmenu", buttons, 840, 100, false);
 		LabelsGuiEndGame texts = Add<LabelsGuiEndGame>(labels, "LabelMoney", Text("LabelMoney", labels, 640, 200), "LabelScore", Text("LabelScore", labels, 640, 700),

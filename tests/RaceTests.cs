@@ -382,6 +382,7 @@ public class RaceTests
 		float coins = Market.Store.Instance.FindCoin().Stock;
 		Tap("btn_removeads");
 		Assert.True(Shown("btn_removeads"));
+		Assert.False(Shown("popup_reward"));
 		Tap("btn_doublecoins");
 		Assert.Equal(coins * 2, Market.Store.Instance.FindCoin().Stock);
 		Tap("popup_reward");

@@ -58,6 +58,7 @@ namespace OnePF
 
 		public static void purchaseProduct(string sku)
 		{
+			UnityEngine.Debug.Log("[billing] purchase " + sku + ": " + (Paid ? "paid" : "refused, not paid"));
 			if (Paid)
 				OpenIABEventManager.Purchased(new Purchase(sku));
 			else
@@ -66,6 +67,7 @@ namespace OnePF
 
 		public static void restoreTransactions()
 		{
+			UnityEngine.Debug.Log("[billing] restore: nothing bought");
 			OpenIABEventManager.RestoreSucceeded();
 		}
 	}

@@ -5,7 +5,8 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		string save = Path.Combine(Path.GetTempPath(), "racegame-" + Environment.ProcessId);
+		// The app's lasting folder: the store's save and the player prefs stay there between starts.
+		string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "racegame");
 		World.Start(save);
 		Device.Wait(1f);
 		Console.Write(Device.Screen());

@@ -122,6 +122,7 @@ public class StoreTests
 		Store.FindCoin().Stock = 20000;
 		Store.buyCar(Store.FindCarTicket(ePlayerCarType.CarHummer));
 		Store.buyCarUpgrade(Store.FindUpgradeTicket(ePlayerCarType.CarHummer, eUpgradeType.Brake));
+		Configuration.Instance.changeMusic();
 
 		Play.Restart();
 
@@ -129,6 +130,7 @@ public class StoreTests
 		Assert.True(Store.FindCarTicket(ePlayerCarType.CarHummer).IsBought());
 		Assert.Equal(1, Store.FindUpgradeTicket(ePlayerCarType.CarHummer, eUpgradeType.Brake).upgradeLevel);
 		Assert.False(Store.FindCarTicket(ePlayerCarType.CarPontiac).IsBought());
+		Assert.False(Configuration.Instance.getMusic());
 	}
 
 	[Fact]
@@ -159,5 +161,6 @@ public class StoreTests
 
 		Assert.Equal(0f, Store.FindCoin().Stock);
 		Assert.False(Store.FindCarTicket(ePlayerCarType.CarHummer).IsBought());
+		Assert.Equal(ePlayerCarType.CarFalcon, Configuration.Instance.getPlayerCarType());
 	}
 }

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: Time, Debug, Application, PlayerPrefs, Resources, Screen, Input, Camera.
+// Stand-in for the Unity engine: Time, Debug, Application, PlayerPrefs (in a file), Resources, Screen, Input, Camera.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -22,20 +23,34 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string persistentDataPath = ".";
+		static string s_persistentDataPath = ".";
+		/// The app's lasting folder, which the host or a test sets; the player prefs are read from it when set.
+		public static string persistentDataPath { get { return s_persistentDataPath; } set { s_persistentDataPath = value; PlayerPrefs.Load(); } }
 		public static string loadedLevelName { get; internal set; } = "";
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void Quit() { Debug.Log("Quit"); Engine.QuitRequested = true; }
 	}
 
+	/// Kept in a plain file in persistentDataPath, a "key=value" line each: read when the game starts, written when a value is set.
 	public static class PlayerPrefs
 	{
-		internal static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
-		public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
+		internal static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+		public static int GetInt(string key, int defaultValue = 0) { return prefs.TryGetValue(key, out int v) ? v : defaultValue; }
+		public static void SetInt(string key, int value) { prefs[key] = value; Save(); }
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteAll() { prefs.Clear(); }
+		public static void DeleteAll() { prefs.Clear(); Save(); }
+
+		internal static void Load()
+		{
+			prefs.Clear();
+			if (File.Exists(FilePath))
+				foreach (string line in File.ReadAllLines(FilePath))
+					prefs[line.Substring(0, line.LastIndexOf('='))] = int.Parse(line.Substring(line.LastIndexOf('=') + 1));
+		}
+
+		static void Save() { File.WriteAllLines(FilePath, prefs.Select(p => p.Key + "=" + p.Value)); }
 	}
 
 	public static class Resources

@@ -58,7 +58,7 @@ public static partial class World
 		for (int i = 0; i < 4; i++)
 		{
 			GameObject roadLight = Obj("RoadLight", lights);
-			roadLight.transform.localPosition = new Vector3(0, 0, i * 50f);
+			roadLight.transform.localPosition = new Vector3(-1f, 6f, i * 50f);
 			roadLight.AddComponent<Light>();
 			Add<RoadLightController>(roadLight, "_desplazamiento", 200f);
 		}

@@ -17,9 +17,10 @@ public class RaceTests
 	}
 
 	/// Starts a race the way the time and input screens do, and lets the countdown run.
-	static void StartRace(eGameMode mode, eInputMode turn = eInputMode.turnTouchButton, eInputMode accelerate = eInputMode.accelerateTouchButton, bool night = false)
+	static void StartRace(eGameMode mode, eInputMode turn = eInputMode.turnTouchButton, eInputMode accelerate = eInputMode.accelerateTouchButton, bool night = false, ePlayerCarType car = ePlayerCarType.CarFalcon)
 	{
 		Play.Start();
+		Configuration.Instance.setPlayerCarType(car);
 		Configuration.Instance.setGameMode(mode);
 		Configuration.Instance.setNightMode(night);
 		Configuration.Instance.setTurnMode(turn);
@@ -82,6 +83,23 @@ public class RaceTests
 		Assert.Equal(GameData.RoadWidth / 2f, Car.transform.position.x);
 		Assert.True(Shown("LabelSpeed"));
 		Assert.Equal("tr1", GameObject.Find("MusicSource").audio.clip.name);
+	}
+
+	[Fact]
+	public void TheChargersSirenAlternatesRedAndBlue()
+	{
+		StartRace(eGameMode.OneWay, car: ePlayerCarType.CarCharger);
+		Transform body = Car.transform.FindChild("Body");
+		Light red = body.FindChild("TopRed").GetComponent<Light>(), blue = body.FindChild("TopBlue").GetComponent<Light>();
+		List<float> reds = new List<float> { red.intensity };
+		for (int frame = 0; frame < 200; frame++)
+		{
+			Engine.Frame();
+			if (reds[reds.Count - 1] != red.intensity)
+				reds.Add(red.intensity);
+		}
+		Assert.True(reds.Count >= 4, string.Join(" ", reds));
+		Assert.Equal(18f - red.intensity, blue.intensity);
 	}
 
 	[Fact]
@@ -263,7 +281,7 @@ public class RaceTests
 	public void TheCowBreaksTheGlass()
 	{
 		StartRace(eGameMode.OneWay);
-		GameObject cow = (GameObject)Object.Instantiate(GameObject.FindWithTag("PrefabsList").GetComponent<PrefabsList>().getCow());
+		GameObject cow = (GameObject)Object.Instantiate(Prefabs.getCow());
 		Engine.Frame();
 		cow.transform.position = Car.transform.position + new Vector3(0, 0, 6f);
 		bool broken = false;
@@ -274,6 +292,56 @@ public class RaceTests
 		}
 		Assert.True(Game.getHealth() < 100f);
 		Assert.True(broken);
+	}
+
+	static PrefabsList Prefabs
+	{
+		get { return GameObject.FindWithTag("PrefabsList").GetComponent<PrefabsList>(); }
+	}
+
+	/// A car coming the other way in lane 1 meets the obstacle held 20 ahead of it; returns how far short of it the car stands.
+	static float StopShortOf(GameObject obstacle)
+	{
+		GameObject traffic = Game.getIACar();
+		IACarController ia = traffic.GetComponent<IACarController>();
+		ia.setIsActive(true);
+		ia.setNumeroCarril(1);
+		ia.setVelocity();
+		traffic.transform.position = new Vector3(2.5f, 0.1f, Car.transform.position.z + 100f);
+		Engine.Run(2f);
+		Vector3 spot = traffic.transform.position + new Vector3(0, 0, -20f);
+		for (int frame = 0; frame < 120; frame++)
+		{
+			obstacle.transform.position = spot;
+			Engine.Frame();
+		}
+		float shortOf = traffic.transform.position.z - spot.z;
+		ia.setIsActive(false);
+		return shortOf;
+	}
+
+	[Fact]
+	public void ACarComingTheOtherWayBrakesForACowOrACrossingCar()
+	{
+		StartRace(eGameMode.TwoWay);
+		GameObject cow = (GameObject)Object.Instantiate(Prefabs.getCow());
+		Assert.True(StopShortOf(cow) > 10f);
+		Object.Destroy(cow);
+		GameObject city = (GameObject)Object.Instantiate(Prefabs.getRandomRoad(eRoadType.RoadCity), new Vector3(0, 0, 2000f), Quaternion.identity);
+		Assert.True(StopShortOf(city.transform.FindChild("Transversal Car").gameObject) > 10f);
+	}
+
+	[Fact]
+	public void TheRaceCarHittingACowCostsThePlayerNoHealth()
+	{
+		StartRace(eGameMode.Race);
+		GameObject rival = GameObject.FindWithTag("IACarRace");
+		GameObject cow = (GameObject)Object.Instantiate(Prefabs.getCow());
+		Engine.Frame();
+		cow.transform.position = rival.transform.position + new Vector3(0, 0, 3f);
+		Engine.Run(0.2f);
+		Assert.NotNull(rival.transform.FindChild("Spark(Clone)"));
+		Assert.Equal(100f, Game.getHealth());
 	}
 
 	static void RunUntil(System.Func<bool> shown)
@@ -448,7 +516,12 @@ public class RaceTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("CarShadow"));
 		Assert.Equal(1.5f, Game.getCoeficienteMoney());
 		Hold("btn_accelerate", 3f);
-		Assert.All(Engine.Objects.Where(o => o.name == "RoadLight"), l => Assert.True(l.transform.position.z >= Car.transform.position.z - 1f));
+		Assert.All(Engine.Objects.Where(o => o.name == "RoadLight"), l =>
+		{
+			Assert.True(l.transform.position.z >= Car.transform.position.z - 1f);
+			Assert.Equal(-1f, l.transform.position.x);
+			Assert.Equal(6f, l.transform.position.y);
+		});
 	}
 
 	[Fact]

@@ -248,7 +248,7 @@ public class CarController : MonoBehaviour
                 if (name=="PlayerCarCharger(Clone)") {
                     if (timerSirena >= 0.7f)
                     {
-                        if (_TopRed.intensity == 8)
+                        if (_TopRed.intensity == 18)
                         {
                             _TopRed.intensity = 0;
                             _TopBlue.intensity = 18;
@@ -828,7 +828,7 @@ public class CarController : MonoBehaviour
                         return -1;
                     }
                 }
-                return Random.Range(-1,1);
+                return Random.Range(0,2) * 2 - 1;
             }
         }
         foreach (RaycastHit hit in SensorRight)
@@ -984,15 +984,14 @@ public class CarController : MonoBehaviour
         else if ((col.gameObject.name == "Transversal Car") || (col.gameObject.tag == "cow"))
         {
             float _speedAuxiliar = Mathf.Abs(speedometer.KPH);
-            _game.reduceHealth(_speedAuxiliar);
             if (tag == "PlayerCar")
             {
+                _game.reduceHealth(_speedAuxiliar);
                 _camara.setCollision(_speedAuxiliar);
+                _game.playCrashSound();
             }
             // para que no se desaparezca tanto en la colisión
             GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity*0.5f;
-
-            _game.playCrashSound();
 
             GameObject _Sparks = Instantiate(_sparkPrefab, new Vector3(col.contacts[0].point.x,0.5f,col.contacts[0].point.z), Quaternion.identity) as GameObject;
             _Sparks.transform.parent = transform;

@@ -108,7 +108,7 @@ public class IACarController : MonoBehaviour {
 				{
                     if(transversaldetect)
                     {
-                        if(getVelocity() > 0f)
+                        if(getVelocity() != 0f)
                         {
                             reduceVelocity(Time.deltaTime * 10);
                             transversaldetect = false;
@@ -122,7 +122,7 @@ public class IACarController : MonoBehaviour {
 				}
                 else if(detectCows())
                 {
-                    if(getVelocity() > 0f)
+                    if(getVelocity() != 0f)
                     {
                         reduceVelocity(Time.deltaTime * 10);
                         transversaldetect = false;
@@ -155,7 +155,7 @@ public class IACarController : MonoBehaviour {
             {
                 blinkTurnLigths();
             }
-            ColorTurnLights((_ligthsTurnEnabled),_ligthsEmergencyEnabled,(gameObject.transform.position.x > _targetPosX));
+            ColorTurnLights((_ligthsTurnEnabled),_ligthsEmergencyEnabled,(gameObject.transform.position.x > _targetPosX) == _forward);
             ColorBrakeLights(_ligthsBrakeEnabled);
             _ligthsTurnEnabled = false;
             _ligthsBrakeEnabled = false;
@@ -381,10 +381,10 @@ public class IACarController : MonoBehaviour {
                     Debug.DrawRay(origen , direction * size, Color.red);
                     retorno = true;
                 }  
-            }
-            else if(hit.collider.gameObject.tag == "PlayerCar")
-            {
-                retorno = true;
+                else if(hit.collider.gameObject.tag == "PlayerCar")
+                {
+                    retorno = true;
+                }
             }
         }
         if(_forward)
@@ -460,7 +460,7 @@ public class IACarController : MonoBehaviour {
 	
     void reduceVelocity(float dt)
     {
-        velocity *= 1-dt*2;   
+        velocity *= Mathf.Max(0f, 1-dt*2);   
     }
 	
 	public void setVelocity()

@@ -17,8 +17,7 @@ public class RoadLightController : MonoBehaviour {
 	void Update () {
         if (this.transform.position.z < _game.getPlayerCar().transform.position.z)
         {
-            // x and y are forced to 0 on each jump, whatever they were placed at.
-            this.transform.position = new Vector3(0, 0, this.transform.position.z + _desplazamiento);
+            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z + _desplazamiento);
         }
     }
 }

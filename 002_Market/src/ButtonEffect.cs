@@ -97,7 +97,6 @@ public class ButtonEffect : MonoBehaviour
 
     private void OnPointerStay(Vector3 pointer)
     {
-        pressed = false;
     	Ray ray = _camera.ScreenPointToRay(pointer);
     	RaycastHit hit = new RaycastHit();
     	bool hitten = Physics.Raycast(ray, out hit, 20);

@@ -68,7 +68,7 @@ public class CameraController : MonoBehaviour {
 		}
 		else if (_collisionTime > 0)
 		{
-			lNewPos.x += desplazamientoX;
+			lNewPos.x -= desplazamientoX;
 		}
 		//Fin efecto de cámara
 		

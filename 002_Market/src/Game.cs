@@ -682,7 +682,7 @@ public class Game : MonoBehaviour
 	
 	public void setCrashGlass ( bool val)
 	{
-		_hud.setCrashGlass(true);
+		_hud.setCrashGlass(val);
 	}
 
 	public void setGameState(eGameState pState)

@@ -56,11 +56,18 @@ public class GuiStore : MonoBehaviour
 	void listenRestoreTransactionsSuccess()
 	{
 		Debug.Log("restoreTransactionsSuccess");
-		Market.Store.Instance.restoreTransactionSucceded += delegate() 
-		{
-			_btn_removeads.SetActive( !Market.Store.Instance.FindTicket("removeads").IsBought() );
-			_btn_unlockall.SetActive( !Market.Store.Instance.FindTicket("unlockall").IsBought() );
-		};
+		Market.Store.Instance.restoreTransactionSucceded += restoreTransactionsSuccess;
+	}
+
+	void restoreTransactionsSuccess()
+	{
+		_btn_removeads.SetActive( !Market.Store.Instance.FindTicket("removeads").IsBought() );
+		_btn_unlockall.SetActive( !Market.Store.Instance.FindTicket("unlockall").IsBought() );
+	}
+
+	void OnDestroy()
+	{
+		Market.Store.Instance.restoreTransactionSucceded -= restoreTransactionsSuccess;
 	}
 	
 	void OnPointerDown(Vector3 position)

@@ -20,7 +20,7 @@ public class IACarsPool {
             {
                 if(conteo < pCant)
                 {
-                    pool[conteo] = (GameObject)GameObject.Instantiate(auto,new Vector3(0,0,0),new Quaternion(0,0,0,0));
+                    pool[conteo] = (GameObject)GameObject.Instantiate(auto,new Vector3(0,0,0),Quaternion.identity);
                     pool[conteo].transform.parent = poolManager.transform;
                 
                 }
@@ -56,7 +56,7 @@ public class IACarsPool {
         {
             item.GetComponent<IACarController>().setIsActive(false);
             item.transform.position = new Vector3(0,0,0);
-            item.transform.rotation = new Quaternion(0,0,0,0);
+            item.transform.rotation = Quaternion.identity;
         }
     }
     public int cantIACarActive()

@@ -19,12 +19,12 @@ public class GUIController : MonoBehaviour{
 		switch(pState){
 	
 		case eGameState.end:
-			_guiEndGame = (GameObject)Instantiate(GuiEndGameType,Vector3.zero,new Quaternion(0,0,0,0));
+			_guiEndGame = (GameObject)Instantiate(GuiEndGameType,Vector3.zero,Quaternion.identity);
 			Destroy(_guiInGame);
 		break;
 		
 		case eGameState.begin:
-			_guiInGame = (GameObject)Instantiate(GuiInGameType,Vector3.zero,new Quaternion(0,0,0,0));
+			_guiInGame = (GameObject)Instantiate(GuiInGameType,Vector3.zero,Quaternion.identity);
 			Destroy(_guiEndGame);	
 			Destroy(_guiInGameOptions);	
 			if( Configuration.Instance.getSound() )
@@ -32,7 +32,7 @@ public class GUIController : MonoBehaviour{
 		break;
 		
 		case eGameState.pause:
-			_guiInGameOptions = (GameObject)Instantiate(GuiInGameOptionsType,Vector3.zero,new Quaternion(0,0,0,0));
+			_guiInGameOptions = (GameObject)Instantiate(GuiInGameOptionsType,Vector3.zero,Quaternion.identity);
 			AudioListener.volume = 0f; 
 			Destroy(_guiInGame);
 		break;
@@ -46,7 +46,7 @@ public class GUIController : MonoBehaviour{
 	}
    public void llamarEndSinDelay()
 		{
-            _guiEndGame = (GameObject)Instantiate(GuiEndGameType, Vector3.zero, new Quaternion(0, 0, 0, 0));
+            _guiEndGame = (GameObject)Instantiate(GuiEndGameType, Vector3.zero, Quaternion.identity);
             Destroy(_guiInGame);
             Destroy(_guiRevive);
             BxLib.BxAds.BxAds.GetInstance().ExitGame();
@@ -55,7 +55,7 @@ public class GUIController : MonoBehaviour{
 		
     void llamarEndConDelay()
 		{
-        _guiEndGame = (GameObject)Instantiate(GuiEndGameType, Vector3.zero, new Quaternion(0, 0, 0, 0));
+        _guiEndGame = (GameObject)Instantiate(GuiEndGameType, Vector3.zero, Quaternion.identity);
         Destroy(_guiInGame);
         Destroy(_guiRevive);
       
@@ -64,7 +64,7 @@ public class GUIController : MonoBehaviour{
     {
 
         Destroy(_guiInGame);
-        _guiRevive = (GameObject)Instantiate(GuiReviveType, Vector3.zero, new Quaternion(0, 0, 0, 0));
+        _guiRevive = (GameObject)Instantiate(GuiReviveType, Vector3.zero, Quaternion.identity);
       
     }
 }

@@ -256,7 +256,7 @@ public class Game : MonoBehaviour
 	{
 		Destroy(GameObject.FindWithTag("IACarRace"));
 		
-		GameObject iaCar = (GameObject)Instantiate(_PrefabsList.getPlayerCar(PlayerCarType), new Vector3(AnchoRoad / CantidadCarriles * 1 + (AnchoRoad / CantidadCarriles)/2  , 0.2f, 50), new Quaternion(0, 0, 0, 0));
+		GameObject iaCar = (GameObject)Instantiate(_PrefabsList.getPlayerCar(PlayerCarType), new Vector3(AnchoRoad / CantidadCarriles * 1 + (AnchoRoad / CantidadCarriles)/2  , 0.2f, 50), Quaternion.identity);
 		iaCar.tag = "IACarRace";
 		iaCar.name = "IACarRace";
 	}
@@ -269,16 +269,16 @@ public class Game : MonoBehaviour
 		GameObject tempPlayerCar;
 		if (GameMode == eGameMode.Race)
 		{
-			tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad / CantidadCarriles * 2 + (AnchoRoad / CantidadCarriles) / 2, 0.2f, 50), new Quaternion(0, 0, 0, 0));
+			tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad / CantidadCarriles * 2 + (AnchoRoad / CantidadCarriles) / 2, 0.2f, 50), Quaternion.identity);
 			tempPlayerCar.rigidbody.velocity = new Vector3(0, 0, 0);
 		}
 		else
 		{
 			if(revive)
 			{
-				tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad * 0.5f, 0, revivePosition.z), new Quaternion(0, 0, 0, 0));
+				tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad * 0.5f, 0, revivePosition.z), Quaternion.identity);
 			}else {
-				tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad * 0.5f, 0, 50), new Quaternion(0, 0, 0, 0));
+				tempPlayerCar = (GameObject)Instantiate(pcgo, new Vector3(AnchoRoad * 0.5f, 0, 50), Quaternion.identity);
 			}
 			
 			tempPlayerCar.rigidbody.velocity = new Vector3(0, 0, 10);
@@ -298,7 +298,7 @@ public class Game : MonoBehaviour
 			Destroy(bloque);
 		}
    
-		Instantiate(_PrefabsList.getRandomRoad(_roadType), new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+		Instantiate(_PrefabsList.getRandomRoad(_roadType), new Vector3(0, 0, 0), Quaternion.identity);
 	}
 
 

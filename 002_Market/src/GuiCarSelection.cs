@@ -296,7 +296,7 @@ public class GuiCarSelection : MonoBehaviour
         _selectedCar = (GameObject)Instantiate(
             	GameObject.FindWithTag("PrefabsList").GetComponent<PrefabsList>().getPlayerCar(_selectedCarType),
             	new Vector3(0, 2, 0),
-                new Quaternion(0, 0, 0, 0));
+                Quaternion.identity);
 
         _selectedCar.transform.rotation = Quaternion.Euler(5, 220, 5);
         GameObject.Find("Base").transform.rotation = Quaternion.Euler(0, 220, 0);

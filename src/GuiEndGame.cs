@@ -81,7 +81,7 @@ public class GuiEndGame : MonoBehaviour , BxLib.BxAds.IBXListener
 	
 	private void BtnRestart(bool b)
 	{
-        _game.GetComponent<Game>().init();
+        _game.init();
 	}
     #endregion
 
@@ -107,7 +107,7 @@ public class GuiEndGame : MonoBehaviour , BxLib.BxAds.IBXListener
                     switch (hittenGo.name)
                     {
                         case "btn_restart":
-                            _game.GetComponent<Game>().init();
+                            _game.init();
                             break;
                         case "btn_mainmenu":
                             _game.setMusic(false);
@@ -230,7 +230,7 @@ public class GuiEndGame : MonoBehaviour , BxLib.BxAds.IBXListener
     {
         if (result)
         {
-            Market.Store.Instance.Give(Market.Store.Instance.FindCoin(), float.Parse(_CoinsRewards.ToString()));
+            Market.Store.Instance.Give(Market.Store.Instance.FindCoin(), _CoinsRewards);
             ShowReward();
         }
         else

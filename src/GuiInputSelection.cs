@@ -107,8 +107,8 @@ public class GuiInputSelection : MonoBehaviour
 			
 			Vector3 position = Vector3.zero;
 			
-			position.x = (float)touch.position.x;
-			position.y = (float)touch.position.y;
+			position.x = touch.position.x;
+			position.y = touch.position.y;
 			
 
 			if(touch.phase == TouchPhase.Ended){

@@ -65,8 +65,8 @@ public class GuiRevive : MonoBehaviour, BxLib.BxAds.IBXListener
 			
 			Vector3 position = Vector3.zero;
 			
-			position.x = (float)touch.position.x;
-			position.y = (float)touch.position.y;
+			position.x = touch.position.x;
+			position.y = touch.position.y;
 			
 			if(touch.phase == TouchPhase.Began){
 				OnPointerDown(position);

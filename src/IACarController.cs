@@ -274,7 +274,7 @@ public class IACarController : MonoBehaviour {
 		Vector3 direction;
 		Vector3 origen = gameObject.transform.position;
 		bool retorno = false;
-		float posObj = _game.AnchoRoad / _game.CantidadCarriles * (float)_numeroCarril - _desplazamientoCarril;
+		float posObj = _game.AnchoRoad / _game.CantidadCarriles * _numeroCarril - _desplazamientoCarril;
 		if(Mathf.Abs(origen.x - posObj) > 0.1f)
 		{
 			Vector3 origenL = new Vector3(origen.x,0.5f,origen.z - bCollider.size.z*0.6f);
@@ -572,7 +572,7 @@ public class IACarController : MonoBehaviour {
 				--_numeroCarril;
 			break;
 		}
-		_targetPosX = _game.AnchoRoad / _game.CantidadCarriles * (float)_numeroCarril - _desplazamientoCarril;
+		_targetPosX = _game.AnchoRoad / _game.CantidadCarriles * _numeroCarril - _desplazamientoCarril;
 	}
 
     #endregion
@@ -696,7 +696,7 @@ public class IACarController : MonoBehaviour {
 	public void setNumeroCarril(int pCarril)
 	{
 		_numeroCarril = pCarril;
-        _targetPosX = _game.AnchoRoad / _game.CantidadCarriles * (float)_numeroCarril - _desplazamientoCarril;
+        _targetPosX = _game.AnchoRoad / _game.CantidadCarriles * _numeroCarril - _desplazamientoCarril;
 	}
 
     #endregion

@@ -27,7 +27,7 @@ public class LabelsGuiEndGame : MonoBehaviour
 	void Start ()
 	{
         Game _game;
-		_game = (Game)GameObject.Find ("Game").GetComponent<Game> ();
+		_game = GameObject.Find ("Game").GetComponent<Game> ();
 		_gameMode = Configuration.Instance.getGameMode ();
 		_totalScore = _game.getEarnedCoins();
 		

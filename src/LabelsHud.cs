@@ -33,7 +33,7 @@ public class LabelsHud : MonoBehaviour
 				OppositeDistanceBar.init (false);
 				OverTakesBar.init (false);
 				if (_gameMode == eGameMode.Race)
-						((GameObject)LabelTimer.transform.parent.gameObject).SetActive (false);
+						LabelTimer.transform.parent.gameObject.SetActive (false);
 				_highSpeedTime = 0;
 				_oppositeDistance = 0;
 				_overTakes = 0;

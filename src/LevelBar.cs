@@ -20,13 +20,13 @@ public class LevelBar : MonoBehaviour {
 
 	public void setLevel(float pCarLevel, float pMaxCarLevel, float pNextLevel)
 	{
-		Vector3 lScale = new Vector3( (float)(pCarLevel - _minLevel) / (_maxLevel - _minLevel), 1.0f, 1.0f );
+		Vector3 lScale = new Vector3( (pCarLevel - _minLevel) / (_maxLevel - _minLevel), 1.0f, 1.0f );
 		_imgLevel.transform.localScale = lScale;
 		
-		lScale.x = (float)(pNextLevel - _minLevel) / (_maxLevel - _minLevel);
+		lScale.x = (pNextLevel - _minLevel) / (_maxLevel - _minLevel);
 		_imgNextLevel.transform.localScale = lScale;
 		
-		lScale.x = (float)(pMaxCarLevel - _minLevel) / (_maxLevel - _minLevel);
+		lScale.x = (pMaxCarLevel - _minLevel) / (_maxLevel - _minLevel);
 		_imgMaxLevel.transform.localScale = lScale;
 	}
 }

@@ -38,7 +38,7 @@ public class Main : MonoBehaviour, IBXListener {
 
     void OnDestroy()
     {
-		BxAds.GetInstance().RemoveListener((IBXListener)this);
+		BxAds.GetInstance().RemoveListener(this);
         if (s_instance == this)
         {
             s_instance = null;
@@ -58,7 +58,7 @@ public class Main : MonoBehaviour, IBXListener {
         if (text != null)
             text.text = (state * 10).ToString() + " %";
         
-		BxAds.GetInstance().AddListener((IBXListener)this);
+		BxAds.GetInstance().AddListener(this);
    	}
 	
     void Update () {

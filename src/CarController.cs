@@ -99,9 +99,9 @@ public class CarController : MonoBehaviour
         }
         else // si no tiene upgrades, ponemos la igual de buenas a todos los autos de la competencia
         {
-            engine.upgrade(3);
-            breakSystem.upgrade(3);
-            handling.upgrade(3);
+            engine.upgrade(Common.cMaxUpgrade);
+            breakSystem.upgrade(Common.cMaxUpgrade);
+            handling.upgrade(Common.cMaxUpgrade);
         }
     }
 
@@ -1082,13 +1082,13 @@ public class CarController : MonoBehaviour
 
         public float force
         {
-            get { return (_force * (1 + (0.05f * upgradeLevel))); }
+            get { return (_force * (1 + (Common.cCoeficienteUpgrade * upgradeLevel))); }
             set { _force += value; }
         }
 
         public float maxRPM
         {
-            get { return (_maxRPM * (1 + (0.05f * upgradeLevel))); }
+            get { return (_maxRPM * (1 + (Common.cCoeficienteUpgrade * upgradeLevel))); }
         }
 
         public void upgrade(int pLevel)
@@ -1109,13 +1109,13 @@ public class CarController : MonoBehaviour
         }
 
         public float getMaxLevel() {
-            return (_maxRPM*(1+(0.05f*3))*0.01f);
+            return (_maxRPM*(1+(Common.cCoeficienteUpgrade*Common.cMaxUpgrade))*0.01f);
         }
 
         public float getNextLevel() {
             int  _newUpgradeLevel;
 
-            if (upgradeLevel == 3)
+            if (upgradeLevel == Common.cMaxUpgrade)
             {
                 _newUpgradeLevel = upgradeLevel;} 
             else 
@@ -1123,7 +1123,7 @@ public class CarController : MonoBehaviour
                 _newUpgradeLevel = upgradeLevel + 1;
             }
 
-            return (_maxRPM*(1+(0.05f*_newUpgradeLevel))*0.01f);
+            return (_maxRPM*(1+(Common.cCoeficienteUpgrade*_newUpgradeLevel))*0.01f);
         }
     }
 
@@ -1155,13 +1155,13 @@ public class CarController : MonoBehaviour
         }
 
         public float getMaxLevel() {
-            return (_breakForce+(2.5f*3));
+            return (_breakForce+(2.5f*Common.cMaxUpgrade));
         }
 
         public float getNextLevel() {
             int  _newUpgradeLevel;
 
-            if (upgradeLevel == 3)
+            if (upgradeLevel == Common.cMaxUpgrade)
             {_newUpgradeLevel = upgradeLevel;} 
             else 
             {
@@ -1200,13 +1200,13 @@ public class CarController : MonoBehaviour
         }
 
         public float getMaxLevel() {
-            return (_handlingForce+(2.5f*3));
+            return (_handlingForce+(2.5f*Common.cMaxUpgrade));
         }
 
         public float getNextLevel() {
             int  _newUpgradeLevel;
 
-            if (upgradeLevel == 3)
+            if (upgradeLevel == Common.cMaxUpgrade)
             {_newUpgradeLevel = upgradeLevel;} 
             else 
             {

@@ -690,7 +690,7 @@ public class Game : MonoBehaviour
 		if (pState == eGameState.revive)
 		{
 			setRevivePosition(getPlayerCar().transform.position);
-			if(!BxLib.BxAds.BxAds.GetInstance().IsRewardedAdAvailableToShow() && Market.Store.Instance.FindCoin().Stock < 10000)
+			if(!BxLib.BxAds.BxAds.GetInstance().IsRewardedAdAvailableToShow() && Market.Store.Instance.FindCoin().Stock < Common.revive_coins)
 			{
 				pState = eGameState.end;
 			}else if (GameMode == eGameMode.Race)

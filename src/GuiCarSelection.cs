@@ -415,7 +415,7 @@ public class GuiCarSelection : MonoBehaviour
         Market.TicketCarUpgrade theUpgrade = Market.Store.Instance.FindUpgradeTicket(_selectedCarType, pType);
 		float myCoins = Market.Store.Instance.FindCoin().Stock;
         string upgradeLabel =  string.Empty;
-        if(theUpgrade.upgradeLevel < 3) upgradeLabel = theUpgrade.actualPrice.ToString("n0");
+        if(theUpgrade.upgradeLevel < Common.cMaxUpgrade) upgradeLabel = theUpgrade.actualPrice.ToString("n0");
         
         switch (pType)
         {
@@ -430,7 +430,7 @@ public class GuiCarSelection : MonoBehaviour
                 break;
         }
 
-        if(theUpgrade.upgradeLevel >= 3 || theUpgrade.actualPrice > myCoins)
+        if(theUpgrade.upgradeLevel >= Common.cMaxUpgrade || theUpgrade.actualPrice > myCoins)
         {
             switch (pType)
             {
@@ -469,7 +469,7 @@ public class GuiCarSelection : MonoBehaviour
     private void buyUpgrade(eUpgradeType pType)
     {
         Market.TicketCarUpgrade theUpgrade = Market.Store.Instance.FindUpgradeTicket(_selectedCarType, pType);
-        if(theUpgrade.upgradeLevel < 3)
+        if(theUpgrade.upgradeLevel < Common.cMaxUpgrade)
         {
 			Market.Store.Instance.buyCarUpgrade(theUpgrade);
 			showCarInfo();

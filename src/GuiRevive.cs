@@ -22,10 +22,10 @@ public class GuiRevive : MonoBehaviour, BxLib.BxAds.IBXListener
 			}
 		}
 
-		bool insufficientFunds = Market.Store.Instance.FindCoin().Stock < 10000;
+		bool insufficientFunds = Market.Store.Instance.FindCoin().Stock < Common.revive_coins;
 		bool isVideoNotAvailable = !BxLib.BxAds.BxAds.GetInstance().IsRewardedAdAvailableToShow();
 
-		_coins.text = 10000.ToString( "n0" );
+		_coins.text = Common.revive_coins.ToString( "n0" );
 
 		if( isVideoNotAvailable && insufficientFunds )
 		{
@@ -113,7 +113,7 @@ public class GuiRevive : MonoBehaviour, BxLib.BxAds.IBXListener
 	void goReviveYesCoins()
 	{
 		Debug.Log( "goReviveYesCoins()" );
-		Market.Store.Instance.FindCoin().Stock -= 10000;
+		Market.Store.Instance.FindCoin().Stock -= Common.revive_coins;
 		Market.Store.Instance.Save();
 
 		GameObject.Find("Game").GetComponent<Game>().setRevive();

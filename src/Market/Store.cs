@@ -121,7 +121,7 @@ namespace Market {
 		{
 			foreach(TicketCarUpgrade i in m_upgrades)
 			{
-				i.upgradeLevel = 3;
+				i.upgradeLevel = Common.cMaxUpgrade;
 			}
 			foreach(TicketCar i in m_cars)
 			{
@@ -144,7 +144,7 @@ namespace Market {
 			bool purchasedAll = true;
 			foreach(TicketCarUpgrade i in m_upgrades)
 			{
-				if(i.upgradeLevel != 3)
+				if(i.upgradeLevel != Common.cMaxUpgrade)
 				{
 					purchasedAll = false;
 				}

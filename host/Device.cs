@@ -82,7 +82,7 @@ public static class Device
 			if (go.GetComponent<LevelBarHealth>() != null)
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  Health: {0:0}%", go.GetComponent<LevelBarHealth>().health * 100f));
 			if (go.GetComponent<LevelBarNitro>() != null)
-				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  Nitro: {0:0}%", go.GetComponent<LevelBarNitro>().health * 100f));
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  Nitro: {0:0}%", go.GetComponent<LevelBarNitro>().nitro * 100f));
 			if (go.tag == "PlayerCar" && go.GetComponent<CarController>() != null)
 				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0}: paint {1}, x {2:0.0}", go.name,
 					go.transform.FindChild("Body").GetComponent<Renderer>().sharedMaterial.name, go.transform.position.x));

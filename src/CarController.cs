@@ -88,14 +88,14 @@ public class CarController : MonoBehaviour
         if (tag == "PlayerCar")
         {
             //ENGINE
-            Market.TicketCarUpgrade _topgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Engine);
-            engine.upgrade(_topgradeTicket.upgradeLevel);
+            Market.TicketCarUpgrade _upgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Engine);
+            engine.upgrade(_upgradeTicket.upgradeLevel);
             //BRAKE
-            _topgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Brake);
-            breakSystem.upgrade(_topgradeTicket.upgradeLevel);
+            _upgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Brake);
+            breakSystem.upgrade(_upgradeTicket.upgradeLevel);
             //HANDLE
-            _topgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Handling);
-            handling.upgrade(_topgradeTicket.upgradeLevel);
+            _upgradeTicket = Market.Store.Instance.FindUpgradeTicket(_carType, eUpgradeType.Handling);
+            handling.upgrade(_upgradeTicket.upgradeLevel);
         }
         else // si no tiene upgrades, ponemos la igual de buenas a todos los autos de la competencia
         {

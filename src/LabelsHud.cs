@@ -119,7 +119,7 @@ public class LabelsHud : MonoBehaviour
 				LabelSpeed.text = _game.getPlayerCar ().GetComponent<CarController> ().speedometer.KPH.ToString ("n0");
                 levelHealth.health = _game.getHealth() / 100;
 				LabelTimer.text = _game.getTimer ().ToString ("n1");
-				LabelNitro.health = _game.getNitro ()/100;
+				LabelNitro.nitro = _game.getNitro ()/100;
 		}
 		
 		//--------------------------------------------------------------------

@@ -8,7 +8,7 @@ public class LevelBarNitro : MonoBehaviour
 		{
 		}
 		
-		public float health {
+		public float nitro {
 				
 				get {
 						return _NitroBar.GetFloat ("_Width");

@@ -109,8 +109,8 @@ namespace Market {
 
 		public void BuyUnlockAll(TransactionHandler buySuccess)
 		{
-			Ticket removeAdsTicket = FindTicket("unlockall");
-			TransactionUnlockAll transactionUA = new TransactionUnlockAll(removeAdsTicket, true);
+			Ticket unlockAllTicket = FindTicket("unlockall");
+			TransactionUnlockAll transactionUA = new TransactionUnlockAll(unlockAllTicket, true);
 			transactionUA.Success += unlockAll;
 			transactionUA.Success += buySuccess;
 			Buy(transactionUA);
